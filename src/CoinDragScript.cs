@@ -10,7 +10,7 @@ public class CoinDragScript : MonoBehaviour
 {
     private SpriteRenderer glowCircle;
     private Transform cachedTransform;
-    private bool isCoinPlacementPossible = false;
+    public bool isCoinPlacementPossible = false;
 
     // Start is called before the first frame update
     void Start()

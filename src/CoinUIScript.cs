@@ -17,8 +17,8 @@ public class CoinUIScript : MonoBehaviour
     public void coin_DoneButton()
     {
         SoundManager.buttonAudioSource.Play();
-        // Reads the shared placement flag rather than a per-coin one.
-        if (StandardTouchScript.isCoinPlacementPosssible && !StandardTouchScript.isCoinTouching_OtherCoins_BoardCircle)
+        // Reads the placement flag of the coin's own drag script.
+        if (transform.parent.GetComponent<CoinDragScript>().isCoinPlacementPossible && !StandardTouchScript.isCoinTouching_OtherCoins_BoardCircle)
         {
             StandardTouchScript.numberOfCoinsToBePlaced--;
             StartCoroutine("CoinSettingsRoutine");

@@ -1177,11 +1177,11 @@ public class StandardTouchScript : MonoBehaviour
 			switch(whoWonBoard)
 			{
 			case "player1":
-				winMessageLabel.text = singleBoardWinner + " has won the board";
+				winMessageLabel.text = "Player 1 has won the board";
 				gameStatusFlag = "Finish";
 				break;
 			case "player2":
-				winMessageLabel.text = singleBoardWinner + " has won the board";
+				winMessageLabel.text = "Player 2 has won the board";
 				gameStatusFlag = "Finish";
 				break;
 			}
@@ -1265,7 +1265,7 @@ public class StandardTouchScript : MonoBehaviour
 																						// whiteDueCount and player 1's score by one.
 																						if(whiteDueCount > 0)
 																						{
-																							for(int noOfTimes = 0 ; noOfTimes < whiteCoinsStack.Count; noOfTimes ++)
+																							while(whiteDueCount > 0 && whiteCoinsStack.Count > 0)
 																							{
                                                                                                 SoundManager.foulAudioSource.Play();
 																								whiteCoinsStack[whiteCoinsStack.Count - 1].GetComponent<Rigidbody>().isKinematic = true;
@@ -1291,10 +1291,9 @@ public class StandardTouchScript : MonoBehaviour
 																						}
 																						if(blackDueCount > 0)
 																						{
-																							// The loop compares against Count while removing
-																							// from the end, so the number of iterations depends
-																							// on both values as they shrink.
-																							for(int noOfTimes = 0 ; noOfTimes < blackCoinsStack.Count; noOfTimes ++)
+																							// One coin comes back for each coin due, while the
+																							// stack still has one.
+																							while(blackDueCount > 0 && blackCoinsStack.Count > 0)
 																							{
                                                                                                 SoundManager.foulAudioSource.Play();
 																								blackCoinsStack[blackCoinsStack.Count - 1].GetComponent<Rigidbody>().isKinematic = true;
@@ -1453,6 +1452,7 @@ public class StandardTouchScript : MonoBehaviour
 																								{
 																									blackQueen = false;
 																									queenBelong = null;
+																									whoGotQueen = "none";
 																									queenGO.transform.position = queenStartPos;
 																									isQueenBeingPlaced = true;
 																									queenGO.transform.GetChild(0).gameObject.SetActive(true) ;
@@ -1469,6 +1469,7 @@ public class StandardTouchScript : MonoBehaviour
 																								{
 																									blackQueen = false;
 																									queenBelong = null;
+																									whoGotQueen = "none";
 																									queenGO.transform.position = queenStartPos;
 																									isQueenBeingPlaced = true;
 																									queenGO.transform.GetChild(0).gameObject.SetActive(true) ;
@@ -1531,6 +1532,7 @@ public class StandardTouchScript : MonoBehaviour
 																								{
 																									whiteQueen = false;
 																									queenBelong = null;
+																									whoGotQueen = "none";
 																									queenGO.transform.position = queenStartPos;
 																									isQueenBeingPlaced = true;
 																									queenGO.transform.GetChild(0).gameObject.SetActive(true) ;
@@ -1547,6 +1549,7 @@ public class StandardTouchScript : MonoBehaviour
 																								{
 																									whiteQueen = false;
 																									queenBelong = null;
+																									whoGotQueen = "none";
 																									queenGO.transform.position = queenStartPos;
 																									isQueenBeingPlaced = true;
 																									queenGO.transform.GetChild(0).gameObject.SetActive(true) ;
