@@ -81,7 +81,7 @@ namespace UnityEngine
             frame++;
             RunStarts();
             foreach (var b in Behaviours())
-                if (b.live && !b.Dead) Send(b, "Update", null);
+                if (b.live && b.started && !b.Dead) Send(b, "Update", null);
             foreach (var r in routines.ToArray())
                 if (r.owner.Dead || (frame > r.frame && Clock >= r.until - 1e-6 && !Step(r)))
                     routines.Remove(r);
