@@ -39,7 +39,7 @@ public static class Scenes
         if (name == "Match Gameplay") Match();
         if (name == "Gameplay Modes")
         {
-            Make("Share", null, Vector3.zero, typeof(Share));
+            ShareButton();
             Make("Exit button", null, Vector3.zero, typeof(ButtonScript));
         }
         foreach (var script in Runtime.Objects.Except(before).SelectMany(o => o.GetComponents<MonoBehaviour>()).ToArray())
@@ -52,6 +52,13 @@ public static class Scenes
         go.transform.SetParent(parent, false);
         go.transform.localPosition = local;
         return go;
+    }
+
+    private static void ShareButton()
+    {
+        var share = Make("Share", null, Vector3.zero, typeof(Share)).GetComponent<Share>();
+        share.title = "Carrom";
+        share.content = "Play a board of carrom with me";
     }
 
     private static GameObject Named(string name) =>
@@ -140,7 +147,7 @@ public static class Scenes
         Make("winMessageLabel", Make("boardWinScreen", null, Vector3.zero).transform, Vector3.zero, typeof(Text));
         Make("confirmationScreenGO", null, Vector3.zero).SetActive(false);
         Make("Sound Manager", null, Vector3.zero, typeof(SoundManager));
-        Make("Share", null, Vector3.zero, typeof(Share));
+        ShareButton();
         Make("Runner", null, Vector3.zero, typeof(Runner), typeof(UILayer));
 
         var touch = striker.GetComponent<StandardTouchScript>();
@@ -168,7 +175,6 @@ public static class Scenes
             else if (typeof(Component).IsAssignableFrom(t)) f.SetValue(script, Named(name).GetComponent(t) ?? Named(name).AddComponent(t));
             else if (t == typeof(Material)) f.SetValue(script, alias != null ? Named(alias).GetComponent<Renderer>().material : new Material(name));
             else if (t == typeof(AudioClip)) f.SetValue(script, new AudioClip(name));
-            else if (t == typeof(string)) f.SetValue(script, f.Name == "title" ? "Carrom" : f.Name == "content" ? "Play a board of carrom with me" : "");
         }
     }
 }

@@ -42,7 +42,7 @@ namespace TouchScript
             return true;
         }
 
-        private TouchHit Hit(GameObject target) =>
+        private TouchHit Hit(GameObject target) => !target.activeInHierarchy ? null :
             Layers.Where(l => l.isActiveAndEnabled).Select(l => l.Hit(target)).FirstOrDefault(h => h != null);
 
         private IEnumerable<T> Gestures<T>(TouchHit hit) where T : Gesture
@@ -70,7 +70,10 @@ namespace TouchScript
             return true;
         }
 
-        /// <summary>The touch moves by a world delta; a pinned gesture turns by the angle it sweeps about its object.</summary>
+        /// <summary>
+        /// The touch moves by a world delta (a touch not yet on the object begins there first); a
+        /// pinned gesture turns by the angle the touch sweeps about the gesture's object.
+        /// </summary>
         public bool Drag(GameObject target, Vector3 delta, Vector2? at)
         {
             var hit = Hit(target);
