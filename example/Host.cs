@@ -65,7 +65,9 @@ public static class Host
         return true;
     }
 
-    private static Dictionary<GameObject, string[]> Snapshot() => Runtime.Objects.ToDictionary(o => o, o => new[]
+    private static Dictionary<GameObject, string[]> Snapshot() => Runtime.Objects.ToDictionary(o => o, State);
+
+    private static string[] State(GameObject o) => new[]
     {
         o.activeSelf ? "shown" : "hidden",
         o.GetComponent<Text>() is Text t ? (t.enabled ? $"reads \"{t.text}\"" : "label off") : "",
@@ -73,7 +75,7 @@ public static class Host
         o.GetComponent<Rigidbody>() is Rigidbody b ? $"at {o.transform.position}, velocity {b.velocity}" : "",
         o.GetComponent<Image>() is Image image ? "sprite " + image.sprite?.name : "",
         o.GetComponent<Slider>() is Slider slider ? $"value {slider.value:0.00}" : "",
-    });
+    };
 
     private static string Do(string command, string[] args, out int frames)
     {
@@ -121,8 +123,9 @@ public static class Host
             case "stay":
             case "exit":
                 if (objects.Any(o => o.GetComponent<Collider>() == null)) return "both objects must have colliders";
-                Message(objects[0], "OnTrigger" + char.ToUpper(command[0]) + command.Substring(1), objects[1].GetComponent<Collider>());
-                Message(objects[1], "OnTrigger" + char.ToUpper(command[0]) + command.Substring(1), objects[0].GetComponent<Collider>());
+                string message = "OnTrigger" + char.ToUpper(command[0]) + command.Substring(1);
+                Message(objects[0], message, objects[1].GetComponent<Collider>());
+                Message(objects[1], message, objects[0].GetComponent<Collider>());
                 return null;
             case "hit":
                 Message(objects[0], "OnCollisionEnter", new Collision { gameObject = objects[1] });
@@ -167,14 +170,9 @@ public static class Host
         for (var t = target.transform; t != null; t = t.parent)
             foreach (var script in t.gameObject.GetComponents<MonoBehaviour>())
             {
-                var m = script.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance, Type.EmptyTypes);
-                if (m == null || (type != null && script.GetType().Name != type)) continue;
-                try { m.Invoke(script, null); }
-                catch (TargetInvocationException e)
-                {
-                    Runtime.Errors++;
-                    Console.WriteLine($"error: {script.GetType().Name}.{method}: {e.InnerException.GetType().Name}: {e.InnerException.Message}");
-                }
+                if (script.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance, Type.EmptyTypes) == null) continue;
+                if (type != null && script.GetType().Name != type) continue;
+                Runtime.Send(script, method, null);
                 return null;
             }
         return $"{target.name} has no button method \"{method}\"";
@@ -194,6 +192,6 @@ public static class Host
             return;
         }
         Console.WriteLine($"{go.name}: {(go.activeInHierarchy ? "shown" : "hidden")}, at {go.transform.position}, local {go.transform.localPosition}");
-        foreach (var state in Snapshot()[go].Skip(1).Where(s => s != "")) Console.WriteLine("  " + state);
+        foreach (var state in State(go).Skip(1).Where(s => s != "")) Console.WriteLine("  " + state);
     }
 }

@@ -49,7 +49,7 @@ namespace TouchScript
         {
             var all = new List<T>();
             for (var t = hit.Target; t != null; t = t.parent)
-                all.AddRange(t.gameObject.components.OfType<T>().Where(g => g.enabled));
+                all.AddRange(t.gameObject.GetComponents<T>().Where(g => g.enabled));
             foreach (var g in all)
             {
                 g.ScreenPosition = screen;

@@ -27,7 +27,7 @@ namespace UnityEngine
         public static int SceneIndex { get; private set; }
         public static bool QuitRequested;
         public static int Errors;
-        internal static double Clock;
+        private static double clock;
 
         private static int frame, pendingLoad = -1;
         private static bool building;
@@ -43,7 +43,7 @@ namespace UnityEngine
             foreach (var go in all) go.destroyed = true;
             all.Clear();
             routines.Clear();
-            Clock = 0;
+            clock = 0;
             frame = 0;
             pendingLoad = -1;
             Time.timeScale = 1f;
@@ -77,13 +77,13 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.deltaTime = Time.timeScale / 60f;
-            Clock += Time.deltaTime;
+            clock += Time.deltaTime;
             frame++;
             RunStarts();
             foreach (var b in Behaviours())
                 if (b.live && b.started && !b.Dead) Send(b, "Update", null);
             foreach (var r in routines.ToArray())
-                if (r.owner.Dead || (frame > r.frame && Clock >= r.until - 1e-6 && !Step(r)))
+                if (r.owner.Dead || (frame > r.frame && clock >= r.until - 1e-6 && !Step(r)))
                     routines.Remove(r);
             RunStarts();
             if (pendingLoad >= 0)
@@ -193,7 +193,7 @@ namespace UnityEngine
                 Report(r.owner.GetType().Name + " routine", e);
                 return false;
             }
-            r.until = Clock + ((r.body.Current as WaitForSeconds)?.seconds ?? 0f);
+            r.until = clock + ((r.body.Current as WaitForSeconds)?.seconds ?? 0f);
             r.frame = frame;
             return true;
         }
