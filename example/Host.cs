@@ -71,7 +71,9 @@ public static class Host
     {
         o.activeSelf ? "shown" : "hidden",
         o.GetComponent<Text>() is Text t ? (t.enabled ? $"reads \"{t.text}\"" : "label off") : "",
-        o.GetComponent<Renderer>() is Renderer r ? "colour " + (r is SpriteRenderer s ? s.color : r.material.color) : "",
+        o.GetComponent<Renderer>() is Renderer r ? "colour " + (r is SpriteRenderer s ? s.color : r.material.color)
+            + (r.material.mainTexture is Texture skin ? ", skin " + skin.name : "")
+            + (r is LineRenderer line ? $", line from {line.positions[0]} to {line.positions[1]}" : "") : "",
         o.GetComponent<Rigidbody>() is Rigidbody b ? $"at {o.transform.position}, velocity {b.velocity}" : "",
         o.GetComponent<Image>() is Image image ? "sprite " + image.sprite?.name : "",
         o.GetComponent<Slider>() is Slider slider ? $"value {slider.value:0.00}" : "",
