@@ -126,12 +126,12 @@ public static class Host
             case "exit":
                 if (objects.Any(o => o.GetComponent<Collider>() == null)) return "both objects must have colliders";
                 string message = "OnTrigger" + char.ToUpper(command[0]) + command.Substring(1);
-                Message(objects[0], message, objects[1].GetComponent<Collider>());
-                Message(objects[1], message, objects[0].GetComponent<Collider>());
+                objects[0].SendMessage(message, objects[1].GetComponent<Collider>());
+                objects[1].SendMessage(message, objects[0].GetComponent<Collider>());
                 return null;
             case "hit":
-                Message(objects[0], "OnCollisionEnter", new Collision { gameObject = objects[1] });
-                Message(objects[1], "OnCollisionEnter", new Collision { gameObject = objects[0] });
+                objects[0].SendMessage("OnCollisionEnter", new Collision { gameObject = objects[1] });
+                objects[1].SendMessage("OnCollisionEnter", new Collision { gameObject = objects[0] });
                 return null;
             case "settle":
                 foreach (var rb in Runtime.Objects.Select(o => o.GetComponent<Rigidbody>()).Where(b => b != null)) rb.velocity = Vector3.zero;
@@ -178,12 +178,6 @@ public static class Host
                 return null;
             }
         return $"{target.name} has no button method \"{method}\"";
-    }
-
-    /// <summary>Trigger and collision messages reach every script of the object, disabled ones too.</summary>
-    private static void Message(GameObject go, string name, object arg)
-    {
-        foreach (var script in go.GetComponents<MonoBehaviour>()) Runtime.Send(script, name, arg);
     }
 
     private static void Show(GameObject go)

@@ -38,14 +38,10 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool playOnAwake, loop, isPlaying;
+        public bool playOnAwake, loop;
         public float volume = 1f;
 
-        public void Play()
-        {
-            isPlaying = true;
-            Console.WriteLine($"sound: {clip?.name}, volume {volume:0.00}");
-        }
+        public void Play() => Console.WriteLine($"sound: {clip?.name}, volume {volume:0.00}");
     }
 
     public class Animator : Behaviour { public float speed = 1f; }
