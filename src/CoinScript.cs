@@ -59,6 +59,10 @@ public class CoinScript : MonoBehaviour
 
     void OnTriggerExit(Collider col)
     {
+        if (col.gameObject.tag == "boardhole")
+        {
+            GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ;
+        }
         if (col.gameObject.tag == "coins" && GetComponent<CoinDragScript>().enabled)
         {
             StandardTouchScript.isCoinTouching_OtherCoins_BoardCircle = false;

@@ -7,6 +7,7 @@ public class DragStrikerScript : MonoBehaviour
 {
     public static Vector3 strikerDirection;
 	Vector3 sourcePos, destinationPos;
+	bool isPressTaken;
 	public static float force;
 	public GameObject strikerGO, lr3, readyToStrikePlayer_1, readyToStrikePlayer_2;
     private float strikerSpeed = 10f;
@@ -44,12 +45,13 @@ public class DragStrikerScript : MonoBehaviour
 
     void OnPressed(object sender, System.EventArgs e)
     {
-        // A new press origin is recorded only while the striker is at rest, so a moving striker
-        // keeps the old start point.
+        // A press is taken only while the striker is at rest; releasing one that was not taken
+        // fires nothing.
         if (strikerGO.GetComponent<Rigidbody>().velocity == Vector3.zero)
         {
             PressGesture gesture = sender as PressGesture;
             sourcePos = gesture.transform.position;
+            isPressTaken = true;
             if (PlayerPrefs.GetString("UIType") == "swipe")
             {
                 lr3.SetActive(true);
@@ -72,11 +74,13 @@ public class DragStrikerScript : MonoBehaviour
         {
             force = 5f;
         }
-        // Only swipe mode fires on release; other modes must call StrikerMomentum themselves.
-        if (PlayerPrefs.GetString("UIType") == "swipe")
+        // Only swipe mode fires on release, and only for a press that was taken; other modes
+        // must call StrikerMomentum themselves.
+        if (isPressTaken && PlayerPrefs.GetString("UIType") == "swipe")
         {
             StrikerMomentum();
         }
+        isPressTaken = false;
 
         // Puts the handle back at its rest spot for the next drag.
         transform.localPosition = new Vector3(0f, 0f, 0.1f);

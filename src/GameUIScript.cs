@@ -57,11 +57,11 @@ public class GameUIScript : MonoBehaviour {
 		if(StandardTouchScript.playerDirection == 1) {
 			strikerPlacementMessagePlayer1GO.transform.rotation = new Quaternion(0f, 0f, 0f, 1f);
 			playerCannotStrikeScreen_player1.transform.rotation = new Quaternion(0f, 0f, 0f, 1f);
-			strikerPlacementMessagePlayer2GO.transform.rotation = new Quaternion(0f, 0f, 180f, 1f);
-			playerCannotStrikeScreen_player2.transform.rotation = new Quaternion(0f, 0f, 180f, 1f);
+			strikerPlacementMessagePlayer2GO.transform.rotation = Quaternion.Euler(0f, 0f, 180f);
+			playerCannotStrikeScreen_player2.transform.rotation = Quaternion.Euler(0f, 0f, 180f);
 		} else {
-			strikerPlacementMessagePlayer1GO.transform.rotation = new Quaternion(0f, 0f, 180f, 1f);
-			playerCannotStrikeScreen_player1.transform.rotation = new Quaternion(0f, 0f, 180f, 1f);
+			strikerPlacementMessagePlayer1GO.transform.rotation = Quaternion.Euler(0f, 0f, 180f);
+			playerCannotStrikeScreen_player1.transform.rotation = Quaternion.Euler(0f, 0f, 180f);
 			strikerPlacementMessagePlayer2GO.transform.rotation = new Quaternion(0f, 0f, 0f, 1f);
 			playerCannotStrikeScreen_player2.transform.rotation = new Quaternion(0f, 0f, 0f, 1f);
 		}
@@ -327,8 +327,9 @@ public class GameUIScript : MonoBehaviour {
 	public void noButton()
 	{
 		SoundManager.buttonAudioSource.Play ();
-		// The ready button is shown again because play continues after the exit is cancelled.
-		readyToStrikeButtonGO.SetActive ( true );
+		// The ready button is shown again because play continues after the exit is cancelled;
+		// during the coin set, before play has started, it stays hidden.
+		readyToStrikeButtonGO.SetActive ( StandardTouchScript.isCarromGameStarted );
 		Time.timeScale = 1.0f;
 		confirmationScreenGO.SetActive (false );
 		firstPlayerCamera.GetComponent<TouchScript.Layers.CameraLayer>().LayerMask = 1 << 0;

@@ -86,7 +86,8 @@ public class QueenCoinScript : MonoBehaviour
     {
         if (col.gameObject.tag == "boardhole")
         {
-            GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
+            // Passing the hole without falling in puts the freeze back.
+            GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotation;
         }
 
         if (col.gameObject.tag == "coins" && StandardTouchScript.isQueenBeingPlaced)

@@ -1107,7 +1107,7 @@ public class StandardTouchScript : MonoBehaviour
 						break;
 					case 1:
 						whoWonBoard = "player1";
-						playerWinByPoints = playerWinByPoints + 5 + whiteDueCount;
+						playerWinByPoints = playerWinByPoints + 5 + blackDueCount;
 						break;
 					}
 				}
@@ -1133,7 +1133,7 @@ public class StandardTouchScript : MonoBehaviour
 					case 0:
 						whoWonBoard = "player2";
 						
-						playerWinByPoints = playerWinByPoints + 5 + blackDueCount ;
+						playerWinByPoints = playerWinByPoints + 5 + whiteDueCount ;
 						break;
 					case 1:
 						whoWonBoard = "player1";

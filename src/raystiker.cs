@@ -57,9 +57,14 @@ public class raystiker : MonoBehaviour
                 strikermaterial.mainTexture = strikers[i];
             }
         }
-        PlayerPrefs.SetString("UIType", "Buttonstyle");
+        // Button style until a player picks a style; the pick is kept across loads.
+        if (PlayerPrefs.GetString("UIType") == "")
+        {
+            PlayerPrefs.SetString("UIType", "Buttonstyle");
+        }
         if (PlayerPrefs.GetString("UIType") == "swipe")
         {
+            cntrlbtn.GetComponent<Image>().sprite = cntrlbtnsprite[1];
             lr3.SetActive(true);
             lr3.AddComponent<LineRenderer>();
             lr3.GetComponent<LineRenderer>().startWidth = 0.35f;

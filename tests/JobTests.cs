@@ -19,9 +19,12 @@ public class JobTests
         Assert.Contains("the touch on Striker is not taken", Do("press Striker"));
         Assert.Equal("Buttonstyle", PlayerPrefs.GetString("UIType"));
 
-        Do("pref Selected2_1 selected", "pref Selected2 selected", "load \"Match Gameplay\"");
+        Do("pref Selected2_1 selected", "pref Selected2 selected", "click Striker controlbutton", "load \"Match Gameplay\"");
         Assert.Equal("board skin 1", Get<Renderer>("Board").material.mainTexture.name);
         Assert.Equal("striker skin 2", Get<Renderer>("Striker").material.mainTexture.name);
+        // The control style picked before the load is kept.
+        Assert.Equal("swipe", PlayerPrefs.GetString("UIType"));
+        Assert.Equal("swipe", Get<Image>("cntrlbtn").sprite.name);
     }
 
     [Fact]
@@ -76,6 +79,12 @@ public class JobTests
         Do("drag \"Striker handle\" 0 0 2", "release \"Striker handle\"");
         Assert.Equal(new Vector3(0f, 0f, 10f), Get<Rigidbody>("Striker").velocity);
         Assert.False(StandardTouchScript.isNewTurnStarted);
+
+        // A swipe begun while the striker still moves fires nothing.
+        Begin();
+        Do("click Striker controlbutton", "click Canvas readyToStrike", "move Striker 2.26 0.2 -3.17");
+        Do("drag \"Striker handle\" 2 0 0", "release \"Striker handle\"");
+        Assert.Equal(new Vector3(0f, 0f, 1f), Get<Rigidbody>("Striker").velocity);
     }
 
     [Fact]
@@ -90,6 +99,13 @@ public class JobTests
         Assert.Equal(-6.71f, Get("WhiteCoin1").transform.position.z, 3);
         Assert.True(Get<Rigidbody>("WhiteCoin1").isKinematic);
         Assert.True(Shown("strikebtn1"));
+
+        // A coin that passes over a hole without falling in is held flat again.
+        foreach (var coin in new[] { "Queen", "WhiteCoin2" })
+        {
+            Do($"enter {coin} HoleArea1", $"exit {coin} HoleArea1");
+            Assert.Equal(RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotation, Get<Rigidbody>(coin).constraints);
+        }
     }
 
     [Fact]
@@ -183,7 +199,9 @@ public class JobTests
         var kept = Get<UILayer>("Runner");
         Do("load \"Match Gameplay\"");
         Assert.Same(kept, TouchManager.Instance.Layers[0]);
-        Assert.Equal(4, TouchManager.Instance.Layers.Count);
+        // The loaded scene's own Runner is dropped: one Runner, one UI layer beside the two cameras'.
+        Assert.Single(Runtime.Objects, o => o.name == "Runner");
+        Assert.Equal(3, TouchManager.Instance.Layers.Count);
     }
 
     [Fact]

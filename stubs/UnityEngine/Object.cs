@@ -16,6 +16,9 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Component => Runtime.FindObjectOfType<T>();
 
+        /// <summary>The object and its children are gone at once, not at the frame's end as in Unity.</summary>
+        public static void Destroy(Object target) => Runtime.Destroy((GameObject)target);
+
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target as Component)?.gameObject;

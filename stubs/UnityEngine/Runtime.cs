@@ -102,6 +102,13 @@ namespace UnityEngine
 
         internal static void Register(GameObject go) => all.Add(go);
 
+        internal static void Destroy(GameObject go)
+        {
+            go.destroyed = true;
+            all.Remove(go);
+            for (int i = 0; i < go.transform.childCount; i++) Destroy(go.transform.GetChild(i).gameObject);
+        }
+
         internal static GameObject Find(string name) => all.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
 
         internal static T FindObjectOfType<T>() where T : Component =>

@@ -30,6 +30,12 @@ namespace TouchScript.Examples
                 instance = this;
                 DontDestroyOnLoad(gameObject);
             }
+            else if (instance != this)
+            {
+                // The kept Runner goes on; a scene's own copy of it is dropped.
+                Destroy(gameObject);
+                return;
+            }
 
             layer = GetComponent<UILayer>();
 

@@ -36,6 +36,8 @@ namespace TouchScript.Examples.Tap
         private void OnDisable()
         {
             transGes.Transformed -= OnDragged;
+            pressGes.Pressed -= OnPressed;
+            releaseGes.Released -= OnReleased;
         }
 
         private void OnPressed(object sender, EventArgs e)
