@@ -1177,11 +1177,13 @@ public class StandardTouchScript : MonoBehaviour
 			switch(whoWonBoard)
 			{
 			case "player1":
-				winMessageLabel.text = "Player 1 has won the board";
+				singleBoardWinner = "Player 1";
+				winMessageLabel.text = singleBoardWinner + " has won the board";
 				gameStatusFlag = "Finish";
 				break;
 			case "player2":
-				winMessageLabel.text = "Player 2 has won the board";
+				singleBoardWinner = "Player 2";
+				winMessageLabel.text = singleBoardWinner + " has won the board";
 				gameStatusFlag = "Finish";
 				break;
 			}

@@ -55,10 +55,7 @@ namespace UnityEngine
         public static void Load(int index)
         {
             foreach (var go in all.Where(o => !o.transform.Root.gameObject.kept).ToArray())
-            {
-                go.destroyed = true;
-                all.Remove(go);
-            }
+                Destroy(go);
             routines.RemoveAll(r => r.owner.Dead);
             var kept = all.ToArray();
             SceneIndex = index;

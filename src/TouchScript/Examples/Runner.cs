@@ -30,7 +30,7 @@ namespace TouchScript.Examples
                 instance = this;
                 DontDestroyOnLoad(gameObject);
             }
-            else if (instance != this)
+            else
             {
                 // The kept Runner goes on; a scene's own copy of it is dropped.
                 Destroy(gameObject);
