@@ -55,15 +55,15 @@ public class GameUIScript : MonoBehaviour {
 		// the shared screen. playerDirection decides which side gets which, and nextBoardButton
 		// and nextMatch flip it so the sides swap on every board.
 		if(StandardTouchScript.playerDirection == 1) {
-			strikerPlacementMessagePlayer1GO.transform.rotation = new Quaternion(0f, 0f, 0f, 1f);
-			playerCannotStrikeScreen_player1.transform.rotation = new Quaternion(0f, 0f, 0f, 1f);
+			strikerPlacementMessagePlayer1GO.transform.rotation = Quaternion.identity;
+			playerCannotStrikeScreen_player1.transform.rotation = Quaternion.identity;
 			strikerPlacementMessagePlayer2GO.transform.rotation = Quaternion.Euler(0f, 0f, 180f);
 			playerCannotStrikeScreen_player2.transform.rotation = Quaternion.Euler(0f, 0f, 180f);
 		} else {
 			strikerPlacementMessagePlayer1GO.transform.rotation = Quaternion.Euler(0f, 0f, 180f);
 			playerCannotStrikeScreen_player1.transform.rotation = Quaternion.Euler(0f, 0f, 180f);
-			strikerPlacementMessagePlayer2GO.transform.rotation = new Quaternion(0f, 0f, 0f, 1f);
-			playerCannotStrikeScreen_player2.transform.rotation = new Quaternion(0f, 0f, 0f, 1f);
+			strikerPlacementMessagePlayer2GO.transform.rotation = Quaternion.identity;
+			playerCannotStrikeScreen_player2.transform.rotation = Quaternion.identity;
 		}
 		// Static fields keep their values across scene loads, so the ended flag is cleared
 		// whenever this scene starts.

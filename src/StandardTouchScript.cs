@@ -487,10 +487,10 @@ public class StandardTouchScript : MonoBehaviour
 			player1.transform.position = player1InitialPos;
 
             doneGO.transform.position = doneGOInitialPos;
-            // (0, 0, 0, 1) is the identity rotation. The player-2 layouts use (0, 0, 1, 0), which
-            // is a 180° turn about z, to face the opposite side of the screen.
-            doneGO.transform.rotation = new Quaternion(0f, 0f, 0f, 1f);
-            coinSetsScreen.transform.rotation = new Quaternion(0f, 0f, 0f, 1f);
+            // The player-2 layouts use (0, 0, 1, 0), which is a 180° turn about z, to face the
+            // opposite side of the screen.
+            doneGO.transform.rotation = Quaternion.identity;
+            coinSetsScreen.transform.rotation = Quaternion.identity;
 
             if (StrikeSelectionPanelScript.player1_StrikeDirection == "left")
             {
@@ -498,19 +498,19 @@ public class StandardTouchScript : MonoBehaviour
                 // choice places it on the opposite side from "right" and "default", which share
                 // the same position.
                 readyToStrikePlayer_1.transform.localPosition = new Vector3(strikeButtonDirection * 410, -225f, 0f);
-                readyToStrikePlayer_1.transform.localRotation = new Quaternion(0f, 0f, 0f, 1f);
+                readyToStrikePlayer_1.transform.localRotation = Quaternion.identity;
             }
 
             if (StrikeSelectionPanelScript.player1_StrikeDirection == "right")
             {
                 readyToStrikePlayer_1.transform.localPosition = new Vector3(strikeButtonDirection * -410, -225f, 0f);
-                readyToStrikePlayer_1.transform.localRotation = new Quaternion(0f, 0f, 0f, 1f);
+                readyToStrikePlayer_1.transform.localRotation = Quaternion.identity;
             }
 
             if (StrikeSelectionPanelScript.player1_StrikeDirection == "default")
             {
                 readyToStrikePlayer_1.transform.localPosition = new Vector3(strikeButtonDirection * -410, -225f, 0f);
-                readyToStrikePlayer_1.transform.localRotation = new Quaternion(0f, 0f, 0f, 1f);
+                readyToStrikePlayer_1.transform.localRotation = Quaternion.identity;
             }
 
             if (StrikeSelectionPanelScript.player2_StrikeDirection == "left")
@@ -565,19 +565,19 @@ public class StandardTouchScript : MonoBehaviour
             if (StrikeSelectionPanelScript.player2_StrikeDirection == "left")
             {
                 readyToStrikePlayer_2.transform.localPosition = new Vector3(strikeButtonDirection * 410, -225f, 0f);
-                readyToStrikePlayer_2.transform.localRotation = new Quaternion(0f, 0f, 0f, 1f);
+                readyToStrikePlayer_2.transform.localRotation = Quaternion.identity;
             }
 
             if (StrikeSelectionPanelScript.player2_StrikeDirection == "right")
             {
                 readyToStrikePlayer_2.transform.localPosition = new Vector3(strikeButtonDirection * -410, -225f, 0f);
-                readyToStrikePlayer_2.transform.localRotation = new Quaternion(0f, 0f, 0f, 1f);
+                readyToStrikePlayer_2.transform.localRotation = Quaternion.identity;
             }
 
             if (StrikeSelectionPanelScript.player2_StrikeDirection == "default")
             {
                 readyToStrikePlayer_2.transform.localPosition = new Vector3(strikeButtonDirection * -410, -225f, 0f);
-                readyToStrikePlayer_2.transform.localRotation = new Quaternion(0f, 0f, 0f, 1f);
+                readyToStrikePlayer_2.transform.localRotation = Quaternion.identity;
             }
         }
 
