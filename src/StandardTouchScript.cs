@@ -88,7 +88,7 @@ public class StandardTouchScript : MonoBehaviour
 	private Color strikerColor;
 
 	public static bool isCoinBeingPlaced;
-	public static bool isCoinPlacementPosssible;
+	public static bool isCoinPlacementPossible;
 	public static bool isCoinTouching_OtherCoins_BoardCircle;
 	public static string coinPlacementName;
 	public static int numberOfCoinsToBePlaced;
@@ -609,7 +609,7 @@ public class StandardTouchScript : MonoBehaviour
 		strikerColor = player1.GetComponent<Renderer>().material.color ;
 
 		isCoinBeingPlaced = false;
-		isCoinPlacementPosssible = false;
+		isCoinPlacementPossible = false;
 		coinPlacementName = "none";
 		numberOfCoinsToBePlaced = 0;
 

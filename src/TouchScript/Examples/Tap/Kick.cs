@@ -58,8 +58,8 @@ namespace TouchScript.Examples.Tap
             // transform is dropped.
             if (StandardTouchScript.isCoinRotate)
             {
-                var gesture1 = sender as PinnedTransformGesture;
-                gesture1.ApplyTransform(transform);
+                var gesture = sender as PinnedTransformGesture;
+                gesture.ApplyTransform(transform);
             }
         }
 
