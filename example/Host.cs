@@ -97,7 +97,7 @@ public static class Host
             objects.Add(go);
         }
         var numbers = args.Skip(named).Select(a => float.TryParse(a, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : float.NaN).ToArray();
-        Vector2? screen = numbers.Length >= 2 && command != "move" ? new Vector2(numbers[numbers.Length - 2], numbers[numbers.Length - 1]) : (Vector2?)null;
+        Vector2? screen = numbers.Length >= 2 && command != "move" ? new Vector2(numbers[numbers.Length - 2], numbers[numbers.Length - 1]) : null;
         var target = objects.FirstOrDefault();
         switch (command)
         {
