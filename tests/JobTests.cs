@@ -11,7 +11,7 @@ using static Play;
 public class JobTests
 {
     [Fact]
-    public void Job1_BoardSetUpOnLoad()
+    public void BoardSetUpOnLoad()
     {
         Begin(leaveCoinSet: false);
         Assert.True(Shown("coinSetsScreen"));
@@ -28,7 +28,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job2_CoinSetTurnedByDraggingThenDone()
+    public void CoinSetTurnedByDraggingThenDone()
     {
         Begin(leaveCoinSet: false);
         Do("click Canvas yesRotateCoinSetsButton", "drag WhiteCoin1 -0.42 0 0.42", "release WhiteCoin1");
@@ -42,7 +42,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job3_AimingAndAligning()
+    public void AimingAndAligning()
     {
         Begin();
         Do("move s1 1 0 0");
@@ -57,7 +57,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job4_ButtonShotTakesTheSlidersPower()
+    public void ButtonShotTakesTheSlidersPower()
     {
         Begin();
         Do("click Canvas readyToStrike", "move sliderpointerx1 2.3 0 0", "click Striker shoot");
@@ -67,7 +67,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job5_SwipeShotFromTheHandle()
+    public void SwipeShotFromTheHandle()
     {
         Begin();
         Assert.Contains("cntrlbtn sprite swipe", Do("click Striker controlbutton"));
@@ -88,7 +88,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job6_WhitePocketedScoresStacksAndKeepsTheTurn()
+    public void WhitePocketedScoresStacksAndKeepsTheTurn()
     {
         Begin();
         Assert.Contains("sound: coinbPockettedAudioClip", Shot("WhiteCoin1"));
@@ -109,7 +109,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job7_FoulReturnsTheLastCoinForPlacement()
+    public void FoulReturnsTheLastCoinForPlacement()
     {
         Begin();
         Settled("WhiteCoin1");
@@ -131,7 +131,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job8_NinthCoinWinsTheBoardByTheMarginRules()
+    public void NinthCoinWinsTheBoardByTheMarginRules()
     {
         // The winner holds the queen: the coin margin, plus 5.
         Begin();
@@ -166,7 +166,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job9_PauseAndExitConfirmation()
+    public void PauseAndExitConfirmation()
     {
         Begin();
         Do("click Striker dopause");
@@ -185,7 +185,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_SceneButtonsAndRunner()
+    public void SceneButtonsAndRunner()
     {
         foreach (var (button, scene) in new[] { ("reset", 0), ("playAgainButton", 2), ("gameplayModeButton", 0), ("nextBoardButton", 2),
             ("nextMatch", 2), ("gameplayModeButton_ThreeBoardGameplay", 1), ("playAgainMatchGameplayButton", 2), ("gameplayModesMatchGameplay", 1) })
@@ -205,7 +205,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job11_ShareAndQuit()
+    public void ShareAndQuit()
     {
         Begin();
         var link = "https://play.google.com/store/apps/details?id=local.carrom.board";
@@ -222,7 +222,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job12_SoundsAndCollisionVolumes()
+    public void SoundsAndCollisionVolumes()
     {
         Begin();
         Assert.Equal(new[] { 0.6f, 1f, 0.7f, 1f, 1f, 1f, 1f }, Get("Sound Manager").GetComponents<AudioSource>().Select(s => s.volume));
@@ -236,7 +236,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job13_StrikeSidesPlaceTheReadyButtons()
+    public void StrikeSidesPlaceTheReadyButtons()
     {
         foreach (var (side, x1, x2) in new[] { ("left", 410f, -410f), ("right", -410f, 410f), ("default", -410f, 410f) })
         {

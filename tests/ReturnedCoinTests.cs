@@ -2,8 +2,8 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-/// <summary>Slips in the board rules that gave wrong results on screen (the win message is in Job8).</summary>
-public class SlipTests
+/// <summary>Coins and the queen given back to the board: placed, repaid one for one, held by nobody.</summary>
+public class ReturnedCoinTests
 {
     [Fact]
     public void DoneButtonOnAReturnedCoinPlacesItOnAFreeSpot()
