@@ -8,8 +8,6 @@ namespace TouchScript.Layers
 {
     public abstract class TouchLayer : MonoBehaviour
     {
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
-
         private void Awake()
         {
             TouchManager.Instance.AddLayer(this, int.MaxValue, false);

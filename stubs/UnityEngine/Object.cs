@@ -124,6 +124,8 @@ namespace UnityEngine
                 Runtime.Refresh(this);
             }
         }
+
+        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour

@@ -150,7 +150,7 @@ namespace UnityEngine
 
         internal static void Refresh(Behaviour b)
         {
-            bool live = b.awoken && b.enabled && b.gameObject.activeInHierarchy;
+            bool live = b.awoken && b.isActiveAndEnabled;
             if (live == b.live) return;
             b.live = live;
             Send(b, live ? "OnEnable" : "OnDisable", null);
